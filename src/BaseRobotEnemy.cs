@@ -32,7 +32,7 @@ public class BaseRobotEnemy : BaseEnemy
         Vector3 randVect = new Vector3(Random.Range(-3f, 3f), Random.Range(-3f, 3f), 0);
 
         //on trouve la position dans le sens inverse de où on va avec le vecteur aléatoire
-        Vector3 target = -(Target.transform.position - transform.position) + randVect;
+        Vector3 target = transform.position - (Target.transform.position - transform.position) + randVect;
         //on trouve la distance entre les deux positions
         float dist = Vector2.Distance(transform.position, target);
 

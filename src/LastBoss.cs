@@ -323,10 +323,11 @@ public class LastBoss : MonoBehaviour
 
                 phase = "Plates";
 
-                // Spawn never adds to spawnedEnemies, so this loop only covers enemies added
-                // elsewhere.
+                // Enemies already destroyed are passed over.
                 foreach(GameObject enemy in spawnedEnemies)
                 {
+                    if (enemy == null)
+                        continue;
                     StartCoroutine(enemy.GetComponent<BaseEnemy>().Die());
                 }
             }
@@ -359,6 +360,7 @@ public class LastBoss : MonoBehaviour
         // Z of -5 relative to the player places the enemy in front of the player along Z.
         newGuy.transform.position += new Vector3(0, 0, -5);
         newGuy.GetComponent<BaseEnemy>().bigBoss = this;
+        spawnedEnemies.Add(newGuy);
     }
 
     //même méthode que baseenemy

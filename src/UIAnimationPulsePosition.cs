@@ -11,8 +11,8 @@ public class UIAnimationPulsePosition : UIAnimation
 
     public override void Init()
     {
-        // Captures this object's own local position, not Target's, as the rest point.
-        _defaultPosition = transform.localPosition;
+        // Captures Target's local position as the rest point.
+        _defaultPosition = Target.localPosition;
     }
 
     protected override void UpdateAnimation()
