@@ -21,8 +21,11 @@ public static class Program
         string line;
         while (Application.isPlaying && (line = Console.ReadLine()) != null)
         {
-            Run(line);
-            Console.WriteLine(Status());
+            if (!line.TrimStart().StartsWith("#"))
+            {
+                Run(line);
+                Console.WriteLine(Status());
+            }
         }
     }
 
@@ -37,10 +40,6 @@ public static class Program
     public static void Run(string line)
     {
         line = line.Trim();
-        if (line.StartsWith("#"))
-        {
-            return;
-        }
         if (line.StartsWith("click "))
         {
             UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name == line.Substring(6).Trim()).onClick.Invoke();
@@ -68,16 +67,16 @@ public static class Program
         {
             string gait = player.m_animator.GetBool("Running") ? "running" : player.m_animator.GetBool("Walking") ? "walking" : "still";
             string items = string.Join(", ", player.m_playerUI.items.Select(i => i.sprite == null ? "-" : i.sprite.name));
-            status.Add($"{player.name} {(Vector2)player.transform.position} hp {player.m_currentHealth} {gait} [{items}]");
+            status.Add($"{player.name} {(Vector2)player.transform.position} hp {player.m_currentHealth} {gait}{(player.isShielded ? " shielded" : "")} [{items}]");
         }
-        status.Add("enemies " + Names(UnityEngine.Object.FindObjectsOfType<BaseEnemy>().Where(e => !e.Dead).Select(e => e.name.Replace("(Clone)", ""))));
+        status.Add("enemies " + Names(UnityEngine.Object.FindObjectsOfType<BaseEnemy>().Where(e => !e.Dead).Select(e => e.name.Replace("(Clone)", "") + " " + (Vector2)e.transform.position)));
         if (BossBar.Instance != null)
         {
             status.Add("boss " + BossBar.Instance.FillRatio.ToString("0.00", CultureInfo.InvariantCulture));
         }
         status.Add("on " + Names(UnityEngine.Object.FindObjectsOfType<TogglableObject>().Where(t => t.IsOn).Select(t => t.name)));
         Material motion = UnityEngine.Object.FindObjectOfType<ExampleWheelController>().motionVectorRenderer.material;
-        status.Add("wheel " + motion.GetFloat(Shader.PropertyToID("_MotionAmount")).ToString("0.00", CultureInfo.InvariantCulture));
+        status.Add("wheel " + motion.GetFloat(Shader.PropertyToID("_MotionAmount")).ToString("0.00;-0.00;0.00", CultureInfo.InvariantCulture));
         status.Add("heard " + Names(AudioSource.played.Skip(_heard)));
         _heard = AudioSource.played.Count;
         return string.Join(" | ", status);

@@ -319,6 +319,7 @@ public static class Scene0
     static GameObject Boss(Transform prefabs, GameObject bullet, GameObject trash, GameObject drone)
     {
         GameObject go = Make("Boss", prefabs);
+        go.AddComponent<Rigidbody2D>();
         Collider(go, 1, false);
         var boss = go.AddComponent<LastBoss>();
         var enemy = go.AddComponent<BaseEnemy>();

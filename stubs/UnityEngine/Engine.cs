@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> _destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<int, Action> _scenes = new Dictionary<int, Action>();
-        static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static int? pendingScene;
 
         public static void RegisterScene(int buildIndex, Action build) { _scenes[buildIndex] = build; }
@@ -102,7 +102,7 @@ namespace UnityEngine
 
         static MethodInfo Method(Type type, string name, int parameters)
         {
-            string key = type.FullName + "." + name + "/" + parameters;
+            var key = (type, name, parameters);
             if (!_methods.TryGetValue(key, out MethodInfo found))
             {
                 for (Type t = type; t != null && found == null; t = t.BaseType)

@@ -88,14 +88,23 @@ namespace UnityEngine
             foreach (Rigidbody body in Engine.components.OfType<Rigidbody>().ToList()) body.Step();
 
             List<Collider2D> colliders = Colliders();
+            Vector2[] centers = colliders.Select(c => c.center).ToArray();
+            float[] radii = colliders.Select(c => c.worldRadius).ToArray();
             var touching = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < colliders.Count; i++)
+            // Sweeps along the axis of the wider spread, so that only colliders whose spans overlap
+            // on it are compared.
+            bool alongY = centers.Length > 0 && centers.Max(c => c.y) - centers.Min(c => c.y) > centers.Max(c => c.x) - centers.Min(c => c.x);
+            float[] low = centers.Select((c, i) => (alongY ? c.y : c.x) - radii[i]).ToArray();
+            int[] order = Enumerable.Range(0, colliders.Count).OrderBy(i => low[i]).ToArray();
+            for (int oi = 0; oi < order.Length; oi++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                int i = order[oi];
+                for (int oj = oi + 1; oj < order.Length && low[order[oj]] < low[i] + 2 * radii[i]; oj++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject
-                        && Vector2.Distance(a.center, b.center) < a.worldRadius + b.worldRadius)
+                    int j = order[oj];
+                    Collider2D a = colliders[System.Math.Min(i, j)], b = colliders[System.Math.Max(i, j)];
+                    if ((a.isTrigger || b.isTrigger) && (object)a.gameObject != b.gameObject
+                        && Vector2.Distance(centers[i], centers[j]) < radii[i] + radii[j])
                     {
                         touching.Add((a, b));
                     }
