@@ -153,7 +153,6 @@ namespace UnityEngine
         public const float Rad2Deg = 180 / PI;
 
         public static float Sin(float f) { return MathF.Sin(f); }
-        public static float Pow(float f, float p) { return MathF.Pow(f, p); }
         public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
         public static float Min(float a, float b) { return MathF.Min(a, b); }
         public static float Clamp(float value, float min, float max) { return MathF.Max(min, MathF.Min(max, value)); }
@@ -190,9 +189,7 @@ namespace UnityEngine
     /// <summary>Seeded, so runs repeat.</summary>
     public static class Random
     {
-        static System.Random _random = new System.Random(0);
-
-        public static void InitState(int seed) { _random = new System.Random(seed); }
+        static readonly System.Random _random = new System.Random(0);
 
         public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
 

@@ -78,9 +78,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class CanvasGroup : Component
@@ -105,15 +103,10 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
 
         public AudioClip clip;
-        public bool isPlaying;
 
-        public void Play()
-        {
-            isPlaying = true;
-            played.Add(clip.name);
-        }
+        public void Play() { played.Add(clip.name); }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip) { played.Add(clip.name); }
     }
