@@ -30,8 +30,6 @@ namespace UnityEngine
             Engine.components.Add(component);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy

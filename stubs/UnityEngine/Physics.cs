@@ -70,10 +70,11 @@ namespace UnityEngine
             {
                 Vector2 toCenter = c.center - origin;
                 float along = toCenter.x * direction.x + toCenter.y * direction.y;
-                float r = c.worldRadius;
-                float side2 = toCenter.magnitude * toCenter.magnitude - along * along;
-                float hit = toCenter.magnitude <= r ? 0 : along - System.MathF.Sqrt(System.MathF.Max(0, r * r - side2));
-                if (toCenter.magnitude <= r || along > 0 && side2 <= r * r && hit <= distance)
+                float r = c.worldRadius, d = toCenter.magnitude;
+                bool inside = d <= r;
+                float side2 = d * d - along * along;
+                float hit = inside ? 0 : along - System.MathF.Sqrt(System.MathF.Max(0, r * r - side2));
+                if (inside || along > 0 && side2 <= r * r && hit <= distance)
                 {
                     hits.Add(new RaycastHit2D { collider = c, distance = hit });
                 }
