@@ -42,7 +42,7 @@ public static class Program
         line = line.Trim();
         if (line.StartsWith("click "))
         {
-            UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name == line.Substring(6).Trim()).onClick.Invoke();
+            UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == line.Substring(6).Trim())?.onClick.Invoke();
             Engine.Step();
             return;
         }

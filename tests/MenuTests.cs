@@ -68,7 +68,9 @@ public class MenuTests
     public void PauseMenuTogglesOnEscapeAndItsButtonsReloadOrQuit()
     {
         Program.Start();
-        Run("2", "Space", "Escape");
+        Run("2", "Space", "click QuitToMenu");
+        Assert.True(Menu<DialogMenu>().IsVisible);
+        Run("Escape");
         PauseMenu pause = Menu<PauseMenu>();
         Assert.True(pause.IsVisible);
         Run("1", "Escape");
