@@ -20,6 +20,6 @@ public class AnimationEventHelper : MonoBehaviour
     /// </summary>
     public void CallAnimationEvent()
     {
-        animationEventCalled();
+        animationEventCalled?.Invoke();
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Base class for every regular enemy: it spots a player, turns its model toward it, walks closer
@@ -215,12 +216,12 @@ public class BaseEnemy : MonoBehaviour
     //mort de l'ennemi
     public virtual IEnumerator Die()
     {
+        SoundManager.Instance.PlaySound("RobotDeath");
+
         //on détruit les collisions
         foreach (Collider2D col in GetComponentsInChildren<Collider2D>())
         {
-            SoundManager.Instance.PlaySound("RobotDeath");
-            // Removing the colliders stops bullets and detection from finding a dead enemy. The
-            // death sound plays once for each collider.
+            // Removing the colliders stops bullets and detection from finding a dead enemy.
             Destroy(col);
         }
 
@@ -251,15 +252,22 @@ public class BaseEnemy : MonoBehaviour
         }
         isBlinking = true;
 
-        // Only the first renderer's material is stored, and every renderer gets it back at the
+        // Each renderer's own material is stored, and given back to it between flashes and at the
         // end.
         Renderer renderer = model.GetComponentInChildren<Renderer>();
         Material old = renderer.material;
         Material newMat = new Material(Shader.Find("UI/Unlit/Transparent"));
+        Dictionary<Renderer, Material> olds = new Dictionary<Renderer, Material>();
         foreach (MeshRenderer rend in GetComponentsInChildren<MeshRenderer>())
+        {
+            olds[rend] = rend.material;
             rend.material = newMat;
+        }
         foreach (SkinnedMeshRenderer rend in GetComponentsInChildren<SkinnedMeshRenderer>())
+        {
+            olds[rend] = rend.material;
             rend.material = newMat;
+        }
         Material next = newMat;
         newMat.color = new Color(1, 1, 1, 0.5f);
 
@@ -268,17 +276,17 @@ public class BaseEnemy : MonoBehaviour
             next = next == old ? newMat : old;
 
             foreach (MeshRenderer rend in GetComponentsInChildren<MeshRenderer>())
-                rend.material = next;
+                rend.material = next == old ? olds[rend] : next;
             foreach (SkinnedMeshRenderer rend in GetComponentsInChildren<SkinnedMeshRenderer>())
-                rend.material = next;
+                rend.material = next == old ? olds[rend] : next;
 
             yield return new WaitForSeconds(0.05f);
         }
 
         foreach (MeshRenderer rend in GetComponentsInChildren<MeshRenderer>())
-            rend.material = old;
+            rend.material = olds[rend];
         foreach (SkinnedMeshRenderer rend in GetComponentsInChildren<SkinnedMeshRenderer>())
-            rend.material = old;
+            rend.material = olds[rend];
 
         isBlinking = false;
     }

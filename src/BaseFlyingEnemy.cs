@@ -26,7 +26,7 @@ public class BaseFlyingEnemy : BaseEnemy
         Vector3 offset = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
 
         //on met la balle de l'ennemi dans la bonne direction
-        newBullet.GetComponent<EnemyBullet>().direction = ((Vector2)(Target.transform.position - shootPos + offset));
+        newBullet.GetComponent<EnemyBullet>().direction = ((Vector2)(Target.transform.position - shootPos + offset)).normalized;
         newBullet.GetComponent<EnemyBullet>().speed = BulletSpeed;
     }
 

@@ -16,7 +16,7 @@ public class BaseRobotEnemy : BaseEnemy
         newBullet.transform.position = transform.position;
 
         //on met la balle de l'ennemi dans la bonne direction
-        newBullet.GetComponent<EnemyBullet>().direction = ((Vector2)(Target.transform.position - transform.position));
+        newBullet.GetComponent<EnemyBullet>().direction = ((Vector2)(Target.transform.position - transform.position)).normalized;
         newBullet.GetComponent<EnemyBullet>().speed = BulletSpeed;
 
         //le robot essaye d'esquiver

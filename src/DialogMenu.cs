@@ -29,6 +29,8 @@ public class DialogMenu : AbstractMenu
         LabelText.text = text;
 		Show();
 
+        // A dialog shown again restarts the wait, so an earlier one can't hide it early.
+        StopAllCoroutines();
         StartCoroutine(ShowRoutine());
     }
 

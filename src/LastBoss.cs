@@ -375,8 +375,11 @@ public class LastBoss : MonoBehaviour
         Renderer renderer = GetComponentInChildren<Renderer>();
         Material old = renderer.material;
         Material newMat = new Material(Shader.Find("UI/Unlit/Transparent"));
+        // Each renderer's own material, given back to it between flashes and at the end.
+        Dictionary<Renderer, Material> olds = new Dictionary<Renderer, Material>();
         foreach(Renderer r in GetComponentsInChildren<Renderer>())
         {
+            olds[r] = r.material;
             r.material = newMat;
         }
         Material next = newMat;
@@ -388,7 +391,7 @@ public class LastBoss : MonoBehaviour
 
             foreach (Renderer r in GetComponentsInChildren<Renderer>())
             {
-                r.material = next;
+                r.material = next == old ? olds[r] : next;
             }
 
             yield return new WaitForSeconds(0.05f);
@@ -396,7 +399,7 @@ public class LastBoss : MonoBehaviour
 
         foreach (Renderer r in GetComponentsInChildren<Renderer>())
         {
-            r.material = old;
+            r.material = olds[r];
         }
 
         blinking = false;

@@ -7,6 +7,8 @@ public class PressurePlate : MonoBehaviour
 	public SpriteRenderer SpriteLight;
 
     private bool _isPressed = false;
+    // Player colliders standing on the plate.
+    private int _playersOn = 0;
     public bool IsPressed
     {
         get { return _isPressed; }
@@ -34,6 +36,7 @@ public class PressurePlate : MonoBehaviour
     {
         if (col && col.GetComponentInParent<PlayerCharacter>())
         {
+            _playersOn++;
             IsPressed = true;
 
             SoundManager.Instance.PlaySound("PressurePlatePressed");
@@ -41,13 +44,14 @@ public class PressurePlate : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving releases the plate at once, even if another player collider still overlaps it.
+    /// The plate is released when the last player collider on it leaves.
     /// </summary>
     void OnTriggerExit2D(Collider2D col)
     {
         if (col && col.GetComponentInParent<PlayerCharacter>())
         {
-            IsPressed = false;
+            _playersOn--;
+            IsPressed = _playersOn > 0;
         }
     }
 }

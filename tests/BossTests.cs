@@ -52,6 +52,8 @@ public class BossTests
     {
         Game.Start();
         LastBoss boss = Boss();
+        Renderer[] parts = boss.GetComponentsInChildren<Renderer>();
+        Material[] own = parts.Select(r => r.material).ToArray();
         P1.GetItem(new Gun(), 0);
         Place(P1, 36, 0);
         Run("R", "1");
@@ -67,6 +69,8 @@ public class BossTests
         Run("155");
         Assert.Equal(26, Get<int>(boss, "health"));
         Assert.Equal(0.26f, BossBar.Instance.FillRatio, 3);
+        Run("30");
+        Assert.Equal(own, parts.Select(r => r.material).ToArray());
     }
 
     [Fact]
