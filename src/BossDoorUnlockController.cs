@@ -36,9 +36,9 @@ public class BossDoorUnlockController : MonoBehaviour
                 // Latched, so releasing plates or CloseDoors never reopens them.
                 _opened = true;
 
-                foreach (var plate in Doors)
+                foreach (var door in Doors)
                 {
-                    plate.IsOn = true;
+                    door.IsOn = true;
                 }
             }
         }
@@ -49,9 +49,9 @@ public class BossDoorUnlockController : MonoBehaviour
     /// </summary>
     public void CloseDoors()
     {
-        foreach (var plate in Doors)
+        foreach (var door in Doors)
         {
-            plate.IsOn = false;
+            door.IsOn = false;
         }
 
         PlayerCharacter[] playerCharacters = FindObjectsOfType<PlayerCharacter>();

@@ -13,9 +13,9 @@ public class Door : TogglableObject
     /// </summary>
     void Update ()
     {
-        float goalOpenness = Lights[0].color.a;
+        float currentA = Lights[0].color.a;
         float goalA = IsOn ? 1 : 0;
-        float a = Mathf.Lerp(goalOpenness, goalA, Time.deltaTime * 10);
+        float a = Mathf.Lerp(currentA, goalA, Time.deltaTime * 10);
 
         foreach(SpriteRenderer sr in Lights)
         {
