@@ -62,7 +62,7 @@ public class BossSpawner : MonoBehaviour
 
                 BossDoorUnlockController.CloseDoors();
                 _spawned = true;
-                Transform t = Instantiate(Prefab) as Transform;
+                Transform t = Instantiate(Prefab);
                 t.position = transform.position;
                 // The prefab needs BaseEnemy and LastBoss components.
                 _spawnedEnemy = t.GetComponent<BaseEnemy>();

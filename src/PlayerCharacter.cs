@@ -80,7 +80,7 @@ public class PlayerCharacter : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.F1)) // Debug
         {
             m_currentHealth = m_maxHealth;
-            m_healthBar.fillAmount = ((float)m_currentHealth) / ((float)m_maxHealth);
+            m_healthBar.fillAmount = m_currentHealth / m_maxHealth;
         }
     }
 
@@ -189,7 +189,7 @@ public class PlayerCharacter : MonoBehaviour
             return;
 
         m_currentHealth--;
-        m_healthBar.fillAmount = ((float)m_currentHealth) / ((float)m_maxHealth);
+        m_healthBar.fillAmount = m_currentHealth / m_maxHealth;
 
         SoundManager.Instance.PlaySound("PlayerHurt");
         if (m_currentHealth <= 0)
